@@ -76,7 +76,10 @@ namespace DorbeZa {
             return ListMash;
         }
         public void _save_All_Lines_Binar(List<ACC_V_PutResponse> ACC_V_response) {
-           
+            Directory.CreateDirectory(pathXaml);
+            using (Stream stream = File.Open(pathXaml + "/" + Time.ToString("yyyy-MM-dd") + ".bin", FileMode.Create)) {
+                new BinaryFormatter().Serialize(stream, ACC_V_response);
+            }
         }
         /// <summary>
         /// Returns 0 on success and 1 on any error. An error can leave a partly filled list, but
