@@ -80,8 +80,8 @@ namespace DorbeZa {
         }
        
         /// <summary>
-        /// Returns 1 after a tally and 0 if the log files could not be read; on 0 nothing is shown
-        /// and the Grid stays disabled.
+        /// Returns 1 after a tally and 0 if the log files could not be read; on 0 the error is shown
+        /// and the Grid is enabled again, so Stop can end the timer.
         /// </summary>
         public async Task<int> RunQuerry() {
             FinalVote.Clear();
@@ -184,12 +184,14 @@ namespace DorbeZa {
                         Count_2++;
                     }
                 }
-                // The saved line uses the label values; the return code is ignored.
+                // The saved line uses the label values; a failed save is shown in label4.
                 int X = ACC_file._save_Voting_Txt ("Voting: " + textBox1.Text + ": " + label1.Content + " | " + textBox2.Text + ": " + label2.Content);
-                label4.Content = "";
+                label4.Content = X == 0 ? "" : "Voting.txt not saved";
                 buttonsstop.IsEnabled = true;
                 return 1;
             }
+            label4.Content = "Log files not read";
+            buttonsstop.IsEnabled = true;
             return 0;
         }
     }
