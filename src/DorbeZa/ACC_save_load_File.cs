@@ -11,7 +11,7 @@ namespace DorbeZa {
         /// <summary>
         /// Relative path, so it resolves against the current working directory.
         /// </summary>
-        private string pathXaml = "bin";
+        private string pathBin = "bin";
         public static List<ACC_Player> PlayerListSteamID = new List<ACC_Player>();
         public static List<ACC_Player> PlayerListcomparison = new List<ACC_Player>();
         public DateTime Time = DateTime.Today;
@@ -50,22 +50,22 @@ namespace DorbeZa {
                     foreach (string line in allLines) {
                         // Each line needs at least 14 "::~::"-separated fields; a short line or a
                         // non-numeric count throws, and nothing here catches it.
-                        string[] linePutResponse = line.Split(new[] { "::~::" }, StringSplitOptions.None);
+                        string[] linePlayer = line.Split(new[] { "::~::" }, StringSplitOptions.None);
                         ListT.Add(new ACC_Player {
-                            ServerNr = int.Parse(linePutResponse[0]),
-                            SteamID = linePutResponse[1],
-                            SteamName = linePutResponse[2],
-                            PlayerID = linePutResponse[3],
-                            PlayerName = linePutResponse[4],
-                            PlayerLvl = linePutResponse[5],
-                            TribeID = linePutResponse[6],
-                            TribeName = linePutResponse[7],
-                            DateFirst = linePutResponse[8],
-                            DateLast = linePutResponse[9],
-                            playestime = decimal.Parse(linePutResponse[10]),
-                            SkipCount = int.Parse(linePutResponse[11]),
-                            Avatarlink = linePutResponse[12],
-                            Profillink = linePutResponse[13]
+                            ServerNr = int.Parse(linePlayer[0]),
+                            SteamID = linePlayer[1],
+                            SteamName = linePlayer[2],
+                            PlayerID = linePlayer[3],
+                            PlayerName = linePlayer[4],
+                            PlayerLvl = linePlayer[5],
+                            TribeID = linePlayer[6],
+                            TribeName = linePlayer[7],
+                            DateFirst = linePlayer[8],
+                            DateLast = linePlayer[9],
+                            playestime = decimal.Parse(linePlayer[10]),
+                            SkipCount = int.Parse(linePlayer[11]),
+                            Avatarlink = linePlayer[12],
+                            Profillink = linePlayer[13]
                         });
                     }
                     ListMash.AddRange(ListT);
@@ -76,8 +76,8 @@ namespace DorbeZa {
             return ListMash;
         }
         public void _save_All_Lines_Binar(List<ACC_V_PutResponse> ACC_V_response) {
-            Directory.CreateDirectory(pathXaml);
-            using (Stream stream = File.Open(pathXaml + "/" + Time.ToString("yyyy-MM-dd") + ".bin", FileMode.Create)) {
+            Directory.CreateDirectory(pathBin);
+            using (Stream stream = File.Open(pathBin + "/" + Time.ToString("yyyy-MM-dd") + ".bin", FileMode.Create)) {
                 new BinaryFormatter().Serialize(stream, ACC_V_response);
             }
         }
@@ -89,23 +89,23 @@ namespace DorbeZa {
 
             MainWindow.ACC_Response_List.Clear();
             try {
-                Directory.CreateDirectory(pathXaml);
+                Directory.CreateDirectory(pathBin);
                 // Both ends are included; an end before the start gives a negative day count, and
                 // then no file is read.
                 TimeSpan diffResult = EndDate - StartDate;
                 for (int i = 0; i <= diffResult.Days; i++) {
                     // One file per calendar day, e.g. 2 days from the start gives "yyyy-MM-dd.bin"
                     // for that date.
-                    string subpathXaml = StartDate.AddDays(i).ToString("yyyy-MM-dd")+".bin";
-                    Console.WriteLine(subpathXaml+"\r");
-                    if (File.Exists(pathXaml + "/" + subpathXaml)) {
-                        using (Stream stream = File.Open(pathXaml + "/" + subpathXaml, FileMode.Open)) {
+                    string subpathBin = StartDate.AddDays(i).ToString("yyyy-MM-dd")+".bin";
+                    Console.WriteLine(subpathBin+"\r");
+                    if (File.Exists(pathBin + "/" + subpathBin)) {
+                        using (Stream stream = File.Open(pathBin + "/" + subpathBin, FileMode.Open)) {
                             var FileDS = new BinaryFormatter();
                             // Restricts BinaryFormatter to the response type and lists of it; any
                             // other type in the stream throws and makes the read return 1.
                             FileDS.Binder = new ACC_Response_Binder();
-                            var readCase = (List<ACC_V_PutResponse>)FileDS.Deserialize(stream);
-                            MainWindow.ACC_Response_List.AddRange(readCase);                            
+                            var readList = (List<ACC_V_PutResponse>)FileDS.Deserialize(stream);
+                            MainWindow.ACC_Response_List.AddRange(readList);                            
                         }
                     }
                 }
