@@ -106,11 +106,11 @@ namespace DorbeZa {
                 foreach ( ACC_V_PutResponse Line in ACC_Response_List) {
                     if (Line.Typ == "Chat") {
                         // An empty box matches every line, because Contains("") is true.
-                        string CartA = textBox1.Text ?? "";
-                        string CartB = textBox2.Text ?? "";
+                        string VoteA = textBox1.Text ?? "";
+                        string VoteB = textBox2.Text ?? "";
                         // Any line holding "SERVER" is skipped, even when it also contains a vote
                         // text.
-                        if ((Line.Zeile.Contains (CartA) || Line.Zeile.Contains (CartB)) & !Line.Zeile.Contains("SERVER")) {
+                        if ((Line.Zeile.Contains (VoteA) || Line.Zeile.Contains (VoteB)) & !Line.Zeile.Contains("SERVER")) {
                             // Expects "prefix:: SteamName (InGameName)..."; e.g. "x:: Bob (Bobby):
                             // A" gives Steamname "Bob" and IGName "Bobby". A line without ":: " or
                             // " (" throws here.
@@ -185,8 +185,8 @@ namespace DorbeZa {
                     }
                 }
                 // The saved line uses the label values; a failed save is shown in label4.
-                int X = ACC_file._save_Voting_Txt ("Voting: " + textBox1.Text + ": " + label1.Content + " | " + textBox2.Text + ": " + label2.Content);
-                label4.Content = X == 0 ? "" : "Voting.txt not saved";
+                int SaveResult = ACC_file._save_Voting_Txt ("Voting: " + textBox1.Text + ": " + label1.Content + " | " + textBox2.Text + ": " + label2.Content);
+                label4.Content = SaveResult == 0 ? "" : "Voting.txt not saved";
                 buttonsstop.IsEnabled = true;
                 return 1;
             }
