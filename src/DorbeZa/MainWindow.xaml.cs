@@ -87,11 +87,9 @@ namespace DorbeZa {
             FinalVote.Clear();
             All_Votes.Clear();
             richTextBox1.Document.Blocks.Clear();
-            DateTime myDate = new DateTime();
             // .Value throws if a date picker has been cleared.
-            myDate = DatePickerStart.SelectedDate.Value;
-            DateTime myDateEnd = new DateTime();
-            myDateEnd = DatePickerEnd.SelectedDate.Value;
+            DateTime myDate = DatePickerStart.SelectedDate.Value;
+            DateTime myDateEnd = DatePickerEnd.SelectedDate.Value;
             // 0 means all existing day files for the range were loaded into ACC_Response_List.
             int ReturnValue = ACC_file._read_All_Lines_Binar(myDate, myDateEnd);
             PlayerListcomparison = ACC_file._read_Player_Txt();
